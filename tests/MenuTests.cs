@@ -23,7 +23,7 @@ public class MenuTests
 		Assert.Contains("splash_iPhone5: active True", output);
 		Assert.Contains("splash_iPad: active True", output);
 		Assert.Equal(4, Play.Count(output, ": active True"));
-		Assert.StartsWith("splash_iPad RGBA(1.000, 1.000, 1.000, 1.000)", Play.Last(output, "material"));
+		Assert.Contains("material splash_iPad (Instance) RGBA(1.000, 1.000, 1.000, 1.000)", output);
 	}
 
 	[Fact]
