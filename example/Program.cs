@@ -51,21 +51,28 @@ static class Program
 			case "tilt": Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), Number(w[3])); break;
 			case "key": Input.held.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "tap":
-				GameObject button = Active(w[1]);
-				if (button == null) break;
-				Touch(button, "OnMouseDown");
-				Touch(button, "OnMouseUp");
+				Engine.input = () =>
+				{
+					GameObject button = Active(w[1]);
+					if (button != null) { Touch(button, "OnMouseDown"); Touch(button, "OnMouseUp"); }
+				};
 				Frames(1);
 				break;
 			case "hit":
 			case "leave":
-				GameObject a = Active(w[1]), b = Active(w[2]);
-				if (a != null && b != null) Contact(a, b, w[0] == "hit");
+				Engine.input = () =>
+				{
+					GameObject a = Active(w[1]), b = Active(w[2]);
+					if (a != null && b != null) Contact(a, b, w[0] == "hit");
+				};
 				Frames(1);
 				break;
 			case "send":
-				GameObject target = Active(w[1]);
-				if (target != null) target.SendMessage(w[2], w.Length > 3 ? w[3] : null);
+				Engine.input = () =>
+				{
+					GameObject target = Active(w[1]);
+					if (target != null) target.SendMessage(w[2], w.Length > 3 ? w[3] : null);
+				};
 				Frames(1);
 				break;
 			case "click":

@@ -16,6 +16,8 @@ static partial class Scenes
 			case "Story": Story(); return true;
 			case "Splash": Splash(); return true;
 			case "MainMenu": MainMenu(); return true;
+			case "TruckSelection": TruckSelection(); return true;
+			case "ModelView": ModelView(); return true;
 			default: return false;
 		}
 	}
@@ -129,6 +131,64 @@ static partial class Scenes
 		ui.goSocialPopup = social;
 		ui.trSound = sound.transform;
 		ui.trSoundMute = mute.transform;
+	}
+
+	/// <summary>Four wheels FL, FR, RL and RR under the truck, each turning about z while its
+	/// RotateObject is enabled.</summary>
+	static void Wheels(GameObject truck, bool turning)
+	{
+		foreach (string wheel in new[] { "FL", "FR", "RL", "RR" })
+		{
+			GameObject go = Obj(wheel, truck);
+			Paint(go, "tyre");
+			RotateObject rotate = Add<RotateObject>(go);
+			rotate.rotaionAxis = "z";
+			rotate.enabled = turning;
+		}
+	}
+
+	static void TruckSelection()
+	{
+		Cam("Main Camera", tag: "MainCamera");
+		Cam("camGUI");
+		Loading();
+		Sound("buttonclick", Obj("sounds"), 0.3f);
+		GameObject popups = Obj("Popup");
+		Paint(Obj("_transperantBg", popups), "transperantBg", enabled: false);
+		GameObject inApp = Popup(popups, "popup_inapp", 100);
+		Button("btnOk", inApp);
+		Button("btnCancel", inApp);
+		GameObject[] trucks = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			trucks[i] = Obj("Truck" + (i + 1), null, (i - 1) * 10);
+			Paint(trucks[i], "truck" + (i + 1));
+			Wheels(trucks[i], false);
+			Button("btnTruck" + (i + 1), null, "tagBtnColorChange", (i - 1) * 10);
+		}
+		Button("btnUnlocked_2000", null, "tagBtnColorChange", 0, -5);
+		Button("btnUnlocked_3000", null, "tagBtnColorChange", 10, -5);
+		TruckSelection selection = Add<TruckSelection>(Obj("scriptObject"));
+		selection.tmTotalCash = Text("textCash", Obj("cash"));
+		selection.trBackbtn = Button("btnBack", null, "tagBtnColorChange").transform;
+		selection.trGobtn = Button("btnGo", null, "tagBtnColorChange").transform;
+		selection.Truck1 = trucks[0];
+		selection.Truck2 = trucks[1];
+		selection.Truck3 = trucks[2];
+		selection.goInAppPopup = inApp;
+		selection.allColliders = buttons.ToArray();
+	}
+
+	static void ModelView()
+	{
+		Cam("Main Camera", tag: "MainCamera");
+		GameObject truck = Obj("truckmodel");
+		Paint(Obj("body", truck), "truckbody");
+		Wheels(truck, false);
+		Add<RotateModel>(truck).matColor = new[] { new Material("Red") { color = new Color(1, 0, 0) }, new Material("Yellow") { color = new Color(1, 1, 0) }, new Material("Blue") { color = new Color(0, 0, 1) } };
+		GameObject effect = Obj("effectmodel", null, 5);
+		Paint(effect, "effect");
+		Add<test>(effect);
 	}
 
 	/// <summary>The prefabs that Resources.Load hands out, built once each.</summary>

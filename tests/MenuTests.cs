@@ -56,7 +56,7 @@ public class MenuTests
 		string output = Play.Run("wait 0.1;tap btnInfo;wait 0.5;show Popup/popup_credits;tap btnPlay;tap btnMoreGames;wait 1;tap btnCreditClose;wait 0.5;show Popup/popup_credits;tap btnPlay;wait 0.5", "MainMenu");
 		Assert.Contains("popup_credits: active True, tag Untagged, position (0.00", output);
 		Assert.Contains("position (-30.00", output);
-		Assert.DoesNotContain("Ad: StartApp ad shown", output);
+		Assert.DoesNotContain("Ad: StartApp ad shown", output.Substring(0, output.IndexOf("Scene: loading TruckSelection")));
 		Assert.Equal(1, Play.Count(output, "Scene: loading TruckSelection"));
 		Assert.True(output.IndexOf("position (-30.00") < output.IndexOf("Scene: loading TruckSelection"));
 	}

@@ -23,6 +23,8 @@ namespace UnityEngine
 		static int prefabDepth;
 		static float fixedTime;
 		internal static string pendingLevel, clickedButton;
+		/// <summary>The player's input of this frame, run after FixedUpdate and before Update.</summary>
+		internal static Action input;
 		internal static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
 		/// <summary>Builds the scene of that name; false when there is none. Set by the host.</summary>
@@ -88,6 +90,9 @@ namespace UnityEngine
 			Time.realtime += dt;
 			Time.unscaledDeltaTime = dt;
 			float gameDt = dt * Time.timeScale;
+			Time.deltaTime = gameDt;
+			foreach (MonoBehaviour b in Live())
+				if (b.live && !b.started && !b.destroyed) { b.started = true; Call(b, "Start", null, false, true); }
 			fixedTime += gameDt;
 			while (fixedTime >= Time.fixedDeltaTime)
 			{
@@ -97,8 +102,9 @@ namespace UnityEngine
 			}
 			Time.deltaTime = gameDt;
 			Time.time += gameDt;
-			foreach (MonoBehaviour b in Live())
-				if (b.live && !b.started && !b.destroyed) { b.started = true; Call(b, "Start", null, false, true); }
+			Action act = input;
+			input = null;
+			if (act != null) act();
 			Each("Update");
 			RunInvokes();
 			RunRoutines();
