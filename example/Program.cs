@@ -80,8 +80,9 @@ static class Program
 				Frames(1);
 				break;
 			case "show":
-				GameObject shown = Engine.Find(w[1]) ?? Engine.Find(w[1], false);
-				if (shown == null) Engine.Print("Nothing is named " + w[1]); else Show(shown);
+				string name = string.Join(" ", w.Skip(1));
+				GameObject shown = Engine.Find(name) ?? Engine.Find(name, false);
+				if (shown == null) Engine.Print("Nothing is named " + name); else Show(shown);
 				break;
 			case "prefs":
 				PlayerPrefs.HasKey("");
@@ -133,6 +134,8 @@ static class Program
 	{
 		Engine.Print(go.name + ": active " + go.activeInHierarchy + ", tag " + go.tag + ", position " + go.transform.position
 			+ ", local " + go.transform.localPosition + ", rotation " + go.transform.eulerAngles + ", scale " + go.transform.localScale);
+		if (go.transform.childCount > 0)
+			Engine.Print("  children " + string.Join(" ", go.transform.children.Select(c => c.name + (c.gameObject.activeSelf ? "+" : "-"))));
 		foreach (Component c in go.components.Skip(1))
 		{
 			string line = c.GetType().Name + ":";

@@ -18,6 +18,7 @@ static partial class Scenes
 			case "MainMenu": MainMenu(); return true;
 			case "TruckSelection": TruckSelection(); return true;
 			case "ModelView": ModelView(); return true;
+			case "GamePlay": GamePlay(); return true;
 			default: return false;
 		}
 	}
@@ -200,5 +201,4 @@ static partial class Scenes
 		return prefabs[path];
 	}
 
-	static GameObject Prefab(string path) { return null; }
 }

@@ -78,9 +78,14 @@ namespace UnityEngine
 			return scene.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray());
 		}
 
+		/// <summary>Sends a frame message to every live script, starting first any that has not started.</summary>
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour b in Live()) if (b.live && !b.destroyed) Call(b, message);
+			foreach (MonoBehaviour b in Live())
+			{
+				if (b.live && !b.started && !b.destroyed) { b.started = true; Call(b, "Start", null, false, true); }
+				if (message != null && b.live && !b.destroyed) Call(b, message);
+			}
 		}
 
 		/// <summary>Runs one frame of dt seconds of real time.</summary>
@@ -91,8 +96,7 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = dt;
 			float gameDt = dt * Time.timeScale;
 			Time.deltaTime = gameDt;
-			foreach (MonoBehaviour b in Live())
-				if (b.live && !b.started && !b.destroyed) { b.started = true; Call(b, "Start", null, false, true); }
+			Each(null);
 			fixedTime += gameDt;
 			while (fixedTime >= Time.fixedDeltaTime)
 			{
@@ -235,7 +239,7 @@ namespace UnityEngine
 
 		internal static void Report(MonoBehaviour b, string where, Exception ex)
 		{
-			Print("Exception in " + b.GetType().Name + "." + where + ": " + ex.GetType().Name + ": " + ex.Message);
+			Print("Exception in " + b.GetType().Name + "." + where + ": " + ex.GetType().Name + ": " + ex.Message + (Environment.GetEnvironmentVariable("STACK") != null ? ex.StackTrace : ""));
 		}
 
 		internal static void Send(GameObject[] targets, string method, object arg)
@@ -365,7 +369,7 @@ namespace UnityEngine
 		{
 			MonoBehaviour d = (MonoBehaviour)Activator.CreateInstance(b.GetType(), true);
 			foreach (FieldInfo f in Fields(b.GetType(), typeof(MonoBehaviour)).Where(f => f.IsPublic)) f.SetValue(d, f.GetValue(b));
-			d.enabled = b.enabled;
+			d.isEnabled = b.isEnabled;
 			return d;
 		}
 
