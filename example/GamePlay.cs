@@ -127,7 +127,8 @@ static partial class Scenes
 		}
 	}
 
-	/// <summary>A road patch with its ground and, for the first three, the road levels.</summary>
+	/// <summary>A road patch with its ground and, for the first three, the road levels; a level
+	/// object stays active and shows or hides its pieces.</summary>
 	static GameObject Track(string name, string ground, int index, bool levels)
 	{
 		GameObject track = Obj(name, null, 0, 0, -520 * index);
@@ -135,7 +136,7 @@ static partial class Scenes
 		Paint(Obj(ground, holder), "grassground");
 		if (levels)
 			for (int level = 1; level <= 3; level++)
-				Paint(Obj("Level" + level, track, active: level == 1), "road" + level);
+				Paint(Obj("roadpiece", Obj("Level" + level, track), active: level == 1), "road" + level);
 		return track;
 	}
 

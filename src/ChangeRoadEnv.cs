@@ -26,7 +26,7 @@ public class ChangeRoadEnv:MonoBehaviour {
     Color effectEmissionColor;
 	/// <summary>
 	/// This is static, so all instances share it. It is set to 0 when the truck leaves a
-	/// bridge-start trigger.
+	/// bridge-start trigger, and back to 1 by createtrack when the run passes the change distance.
 	/// </summary>
 	public static int statucChangeEnv=1;
 	GameObject goTestRoad;
@@ -40,8 +40,8 @@ public class ChangeRoadEnv:MonoBehaviour {
         goGround2 = GameObject.Find("ground2");
         goGround3 = GameObject.Find("ground3");
         setLevel();
-        // The trigger starts switched off. OnTriggerEnter only fires after the collider is enabled
-        // again.
+        // The trigger starts switched off. OnTriggerEnter only fires after createtrack enables the
+        // collider again at the change distance.
         transform.GetComponent<Collider>().enabled = false;
     }
     
@@ -144,7 +144,11 @@ public class ChangeRoadEnv:MonoBehaviour {
             gameObject.GetComponent<Collider>().enabled=false;
 		}
 	}
+	// The road starts on Level1 of the three tracks, on the grass ground.
 	void  setLevel (){
+		goRoad=GameObject.Find("track_jungle/Level1");
+		goRoad1=GameObject.Find("track_jungle1/Level1");
+		goRoad2=GameObject.Find("track_jungle2/Level1");
 	}
 	
 }

@@ -242,8 +242,12 @@ public class createtrack : MonoBehaviour {
 		if (trackCount < trackPatch.Length) {
 			strData = "change dist: " + cntDist + "\n RunDist: " + carscript.runDistance + "\n cntChagneEnv: " + ChangeRoadEnv.statucChangeEnv;
 			
+			// Past each change distance the bridge start's trigger is switched on again, so the
+			// next bridge changes the environment once more.
 			if (carscript.runDistance > cntDist && changeEnvFlag == false) {
 				cntDist += changeDist;
+				ChangeRoadEnv.statucChangeEnv = 1;
+				GameObject.FindWithTag("tagBridgeStart").GetComponent<Collider>().enabled = true;
 			}		
 			// A patch 300 units behind the camera is moved in front of the last one, for example
 			// from z = -2080 to -2600 on the next recycle.
