@@ -140,7 +140,7 @@ static partial class Scenes
 		return track;
 	}
 
-	static GameObject Enemy(string name, GameObject explosion, bool adjascent)
+	static GameObject Enemy(string name, GameObject explosion, bool adjascent, params MachineGun.GunType[] guns)
 	{
 		GameObject enemy = Body(name, null, 0, 0, 100, trigger: true);
 		Add<Rigidbody>(enemy).constraints = RigidbodyConstraints.FreezeAll;
@@ -150,12 +150,11 @@ static partial class Scenes
 		spin.enabled = false;
 		Add<removeobjects>(enemy).isFromPool = true;
 		Add<AudioSource>(enemy).clip = new AudioClip("enemyexplosion", 1);
-		MachineGun gun = Gun("EnemyGun_Front", enemy, MachineGun.GunType.machinegun, false, 3);
-		gun.WaitBetweenBullets = 1;
+		GameObject[] weapons = guns.Select(type => Gun("EnemyGun_" + type, enemy, type, false, 3).gameObject).ToArray();
 		GameObject range = Body("weaponrange", enemy, trigger: true);
-		Add<weaponrange>(range).msgObject = gun.gameObject;
+		Add<weaponrange>(range).msgObject = weapons[0];
 		policecar car = Add<policecar>(enemy);
-		car.weaponList = new[] { gun.gameObject };
+		car.weaponList = weapons;
 		car.explosion = explosion;
 		car.cameraShot = new GameObject[0];
 		car.hasAdjascent = adjascent;
@@ -306,7 +305,10 @@ static partial class Scenes
 			Timed(shell, 0.5f, true);
 		}
 		GameObject smallExplosion = Engine.Prefab(() => Obj("smallexplosion"));
-		track.arrEnemiesLevel4 = new[] { Enemy("policecar_a", smallExplosion, false), Enemy("policecar_b", smallExplosion, false), Enemy("armoredcar", smallExplosion, true) };
+		track.arrEnemiesLevel4 = new[] { Enemy("policecar_a", smallExplosion, false, MachineGun.GunType.machinegun),
+			Enemy("policecar_b", smallExplosion, false, MachineGun.GunType.grenadelauncher, MachineGun.GunType.turretgun),
+			Enemy("rockettruck", smallExplosion, false, MachineGun.GunType.rocketlauncher),
+			Enemy("armoredcar", smallExplosion, true, MachineGun.GunType.missilelauncher) };
 		GameObject[] obstacles = { Body("obstacle_a", null, 0, 0, 100, "tagObstacles"), Body("obstacle_b", null, 0, 0, 100, "tagObstacles") };
 		foreach (GameObject obstacle in obstacles) Add<removeobjects>(obstacle).isFromPool = true;
 		Add<obstacles_number>(obstacles[0]);
@@ -337,10 +339,12 @@ static partial class Scenes
 		foreach ((string name, GameObject projectile, float x) in new[] { ("sentry", rocket, -9f), ("turret", bullet, 9f) })
 		{
 			GameObject gun = Body(name, null, x, 0, -900);
+			gun.transform.rotation = Quaternion.Euler(0, 180, 0);
 			Add<SentryGun>(gun);
 			RocketLauncher launcher = Add<RocketLauncher>(gun);
 			launcher.projectile = projectile.GetComponent<Rigidbody>();
 			launcher.reloadTime = 2;
+			launcher.ammoCount = name == "sentry" ? 100 : 2;
 			if (name == "sentry") Sound("shoot_point", gun, 0.5f).transform.localPosition = new Vector3(0, 2, 1);
 		}
 

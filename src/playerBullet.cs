@@ -35,9 +35,10 @@ public class playerBullet : MonoBehaviour {
     }
 
 	/*
-	 * START
+	 * ON ENABLE: the round is named by its type each time the pool hands it out, so the gun that
+	 * fires it can name it after that.
 	 */
-	void Start () {
+	void OnEnable () {
 		// Assumes createtrack.Start has already built the explosion pool.
 		smallExpPool = objCreateTrack.GetComponent<createtrack>().smallExpPool;
 		switch(bullettype) {
