@@ -10,7 +10,6 @@ public class EnemyTests
 	const string Fire = "tap btnBulletRight;wait 0.1;";
 	const string Storm = "send scriptObject AddPowerCollectibles;send scriptObject AddPowerCollectibles;";
 
-	static string[] All(string output, string pattern) { return Regex.Matches(output, pattern).Select(m => m.Groups[1].Value).ToArray(); }
 
 	[Fact]
 	public void EnemyRoundsCostTheTruckLivesExceptWhileAPowerRuns()
@@ -19,7 +18,7 @@ public class EnemyTests
 			+ "hit playertruck enemybullet;show playertruck;show GUI/top_center_lifebar/bar_green;hit playertruck enemygrenade;show playertruck;"
 			+ Storm + "hit playertruck power_strom;hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck", "GamePlay");
 		Assert.Contains("enemybullet+", output);
-		Assert.Equal(new[] { "4", "1", "1" }, All(output, "static cntPlayerLife (-?\\d+)"));
+		Assert.Equal(new[] { "4", "1", "1" }, Play.All(output, "static cntPlayerLife (-?\\d+)"));
 		Assert.Contains("scale (4.00, 1.00, 1.00)", output);
 		string rocket = Play.Run(Enemies + "hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck", "GamePlay");
 		Assert.Equal("0", Play.Last(rocket, "static cntPlayerLife"));
@@ -33,10 +32,10 @@ public class EnemyTests
 			+ "prefs;show chopper/chopper_sound;wait 2.5;show fireafterexplosion(Clone);tap btnRestartGameOver;wait 0.5", "GamePlay", "longestfight\tfloat\t0.01\n");
 		Assert.Equal("-5", Play.Last(output, "static cntPlayerLife"));
 		Assert.Contains("chopper: active True, tag Untagged, position (8.00, 4.00", output);
-		Assert.Equal(new[] { "True", "False" }, All(output, "clip chopper_sound, playing (\\w+)"));
+		Assert.Equal(new[] { "True", "False" }, Play.All(output, "clip chopper_sound, playing (\\w+)"));
 		Assert.Contains("playerexplosion: active True", output);
 		Assert.Contains("GameOver: active True", output);
-		string[] distances = All(output, "text \"([\\d.]+)\"");
+		string[] distances = Play.All(output, "text \"([\\d.]+)\"");
 		Assert.Equal(distances[0], distances[1]);
 		Assert.Equal(distances[0], Play.Last(output, "longestfight ="));
 		Assert.Contains("Social: score " + (int)(float.Parse(distances[0]) * 100) + " reported", output);
@@ -54,7 +53,7 @@ public class EnemyTests
 		string output = Play.Run(Enemies + "hit playertruck policecar_a/weaponrange;" + Fire + "hit policecar_a playerbullet;hit policecar_a playerbullet;wait 0.5;prefs;"
 			+ "hit policecar_a playerbullet;wait 0.5;hit policecar_a playerbullet;wait 0.5;prefs;show policecar_a;show _explosions;wait 1.5;show _bullets;"
 			+ Fire + "hit armoredcar playerbullet;hit armoredcar playerbullet;hit armoredcar playerbullet;wait 0.5;show armoredcar;show armoredcar/door;prefs", "GamePlay");
-		Assert.Equal(new[] { "1", "2" }, All(output, "enemiesdestroyed = (\\d+)"));
+		Assert.Equal(new[] { "1", "2" }, Play.All(output, "enemiesdestroyed = (\\d+)"));
 		Assert.Contains("material policecar_a (Instance) RGBA(0.220, 0.220, 0.220", output);
 		Assert.Contains("Collider: enabled False", output);
 		Assert.Contains("velocity (0.00, 80.00, 0.00), constraints None", output);
@@ -75,8 +74,8 @@ public class EnemyTests
 	{
 		string output = Play.Run(Enemies + "hit playertruck policecar_a;wait 0.3;show playertruck;prefs;" + Storm
 			+ "hit playertruck power_hollow;hit playertruck policecar_b;wait 0.3;show playertruck;prefs", "GamePlay");
-		Assert.Equal(new[] { "4", "4" }, All(output, "static cntPlayerLife (\\d+)"));
-		Assert.Equal(new[] { "1", "1" }, All(output, "enemiesdestroyed = (\\d+)"));
+		Assert.Equal(new[] { "4", "4" }, Play.All(output, "static cntPlayerLife (\\d+)"));
+		Assert.Equal(new[] { "1", "1" }, Play.All(output, "enemiesdestroyed = (\\d+)"));
 		Assert.Contains("static isTruckCrashed True", output);
 	}
 
@@ -87,21 +86,21 @@ public class EnemyTests
 			+ "send armoredcar/door DestroyTimed 0.5;show armoredcar/door;wait 1;show armoredcar/door;wait 12;show policecar_a;"
 			+ "send scriptObject AddEnemy;send scriptObject AddEnemy;send scriptObject AddEnemy;send scriptObject AddEnemy;show policecar_a;" + Fire
 			+ "hit policecar_a playerbullet;hit policecar_a playerbullet;wait 0.5;prefs;hit policecar_a playerbullet;wait 0.5;prefs", "GamePlay");
-		Assert.Equal(new[] { 1, 0 }, All(output, "children ((?:explosion. ?)+)").Select(c => c.Count(x => x == '+')));
+		Assert.Equal(new[] { 1, 0 }, Play.All(output, "children ((?:explosion. ?)+)").Select(c => c.Count(x => x == '+')));
 		Assert.Contains("Renderer: enabled False, material door", output);
 		Assert.Contains("Nothing is named armoredcar/door", output);
 		Assert.Contains("policecar_a: active False", output);
 		Assert.Contains("material policecar_a (Instance) RGBA(1.000, 1.000, 1.000", Regex.Match(output, "policecar_a: active True(.*\n)+?  Collider").Value);
 		Assert.Contains("Collider: enabled True", Regex.Match(output, "policecar_a: active True(.*\n){4}").Value);
-		Assert.Equal(new[] { "1", "2" }, All(output, "enemiesdestroyed = (\\d+)"));
+		Assert.Equal(new[] { "1", "2" }, Play.All(output, "enemiesdestroyed = (\\d+)"));
 	}
 
 	[Fact]
 	public void DamageReceiverDetonatesOnce()
 	{
 		string output = Play.Run("wait 1;send prop ApplyDamage 60;show prop/fire;send prop ApplyDamage 60;show prop/fire;wait 0.6;show prop;show fire;send prop ApplyDamage 60;wait 1;show prop", "GamePlay");
-		Assert.Equal(new[] { "False", "True", "False" }, All(output, "emit (\\w+)"));
-		Assert.Equal(new[] { "(0.00, 40.00, 0.00)", "(0.00, 40.00, 0.00)" }, All(output, "velocity (\\(.*?\\))"));
+		Assert.Equal(new[] { "False", "True", "False" }, Play.All(output, "emit (\\w+)"));
+		Assert.Equal(new[] { "(0.00, 40.00, 0.00)", "(0.00, 40.00, 0.00)" }, Play.All(output, "velocity (\\(.*?\\))"));
 		Assert.Contains("material prop (Instance) RGBA(0.585, 0.585, 0.585", output);
 		Assert.Contains("RotateObject: enabled True", output);
 		Assert.Contains("clip crash, playing True", output);
@@ -113,7 +112,7 @@ public class EnemyTests
 	{
 		string output = Play.Run("wait 0.1;show sentry;wait 3;show sentry;wait 4;show sentry;wait 5;hit sentryrocket(Clone) playertruck;show smallexplosion(Clone);show Camera;show Main Camera;"
 			+ "show playertruck;hit sentrybullet(Clone) trafficcar;show trafficcar;wait 30;show turret", "GamePlay");
-		string[] ammo = All(output, "ammoCount (\\d+)");
+		string[] ammo = Play.All(output, "ammoCount (\\d+)");
 		Assert.Equal("100", ammo[0]);
 		Assert.True(int.Parse(ammo[1]) < 100);
 		Assert.Equal(int.Parse(ammo[1]) - 2, int.Parse(ammo[2]));

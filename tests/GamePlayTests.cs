@@ -8,10 +8,6 @@ public class GamePlayTests
 	const string Unlocked = "playertruck_1locked\tstring\tno\nplayertruck_2locked\tstring\tno\n";
 	const string Distance = "show GUI/top_right_dist/textDistance_val";
 
-	static string[] All(string output, string pattern)
-	{
-		return Regex.Matches(output, pattern).Select(m => m.Groups[1].Value).ToArray();
-	}
 
 	[Theory]
 	[InlineData(1, "[Weapon_Primary]", "False", "False", "100")]
@@ -27,9 +23,9 @@ public class GamePlayTests
 		Assert.Equal("5", Play.Last(output, "static cntPlayerLife"));
 		Assert.Equal("80", Play.Last(output, "static carInitialSpeed"));
 		Assert.Contains("Camera: enabled True", output);
-		Assert.Equal("\"100\"", All(output, "TextMesh: text (\"\\d*\")")[0]);
+		Assert.Equal("\"100\"", Play.All(output, "TextMesh: text (\"\\d*\")")[0]);
 		Assert.Equal(truck > 1 ? "True" : "False", Regex.Match(output, "textAmmos_left: active (\\w+)").Groups[1].Value);
-		Assert.Equal("\"" + (truck > 1 ? leftAmmo : "0") + "\"", All(output, "TextMesh: text (\"\\d*\")")[1]);
+		Assert.Equal("\"" + (truck > 1 ? leftAmmo : "0") + "\"", Play.All(output, "TextMesh: text (\"\\d*\")")[1]);
 		Assert.Contains("btnBulletRight: active True", output);
 		Assert.Contains("btnMissileLeft: active " + missiles, output);
 		Assert.Contains("btnRocketLeft: active " + rockets, output);
@@ -41,10 +37,10 @@ public class GamePlayTests
 	{
 		string output = Play.Run("wait 5;" + Distance + ";show track_jungle;wait 2;" + Distance + ";show track_jungle;tilt 0.3 0 -0.9;wait 0.2;show playertruck;wait 3;show playertruck;"
 			+ "tilt 0 0 -1;key LeftArrow;wait 0.1;show playertruck;key RightArrow;wait 0.1;show playertruck", "GamePlay");
-		string[] distances = All(output, "text \"([\\d.]+)\"");
+		string[] distances = Play.All(output, "text \"([\\d.]+)\"");
 		Assert.True(float.Parse(distances[1]) > float.Parse(distances[0]));
-		Assert.Equal(new[] { "0.00", "-2080.00" }, All(output, "track_jungle: active True, tag Untagged, position \\(0.00, 0.00, ([-\\d.]+)\\)"));
-		string[] x = All(output, "playertruck: active True, tag Player, position \\(([-\\d.]+),");
+		Assert.Equal(new[] { "0.00", "-2080.00" }, Play.All(output, "track_jungle: active True, tag Untagged, position \\(0.00, 0.00, ([-\\d.]+)\\)"));
+		string[] x = Play.All(output, "playertruck: active True, tag Player, position \\(([-\\d.]+),");
 		Assert.Equal(new[] { "-6.50", "4.00", "-4.00" }, x.Skip(1));
 		Assert.Contains("rotation (0.00, 12.6", output);
 	}
@@ -54,13 +50,13 @@ public class GamePlayTests
 	{
 		string output = Play.Run("wait 5.2;show obstacle_a;show obstacle_b;show _cashCollectibles;wait 5;show obstacle_a;show obstacle_b;show policecar_a;show policecar_b;show armoredcar;"
 			+ "wait 5;show policecar_a;show policecar_b;show armoredcar;show _cashCollectibles;wait 2;show ammo_bullet_SG(Clone)", "GamePlay", Play.Ints(("bullets", 10)));
-		string[] obstacles = All(output, "obstacle_\\w: active (\\w+)");
+		string[] obstacles = Play.All(output, "obstacle_\\w: active (\\w+)");
 		Assert.Equal(1, obstacles.Take(2).Count(a => a == "True"));
 		Assert.Equal(new[] { "True", "True" }, obstacles.Skip(2));
-		string[] enemies = All(output, "(?:policecar_\\w|armoredcar): active (\\w+)");
+		string[] enemies = Play.All(output, "(?:policecar_\\w|armoredcar): active (\\w+)");
 		Assert.Equal(0, enemies.Take(3).Count(a => a == "True"));
 		Assert.Equal(1, enemies.Skip(3).Count(a => a == "True"));
-		string[] cash = All(output, "children ((?:cash. ?)+)");
+		string[] cash = Play.All(output, "children ((?:cash. ?)+)");
 		Assert.Equal(0, cash[0].Count(c => c == '+'));
 		Assert.Equal(5, cash[1].Count(c => c == '+'));
 		Assert.Contains("ammo_bullet_SG(Clone): active True, tag tagAmmos", output);
@@ -70,7 +66,7 @@ public class GamePlayTests
 	public void DifficultyMarkersCycleLowMidHigh()
 	{
 		string output = Play.Run("wait 5;send scriptObject ChangeDifficulty low;hit playertruck lowdiff(Clone);hit playertruck middiff(Clone);hit playertruck highdiff(Clone);show lowdiff(Clone)", "GamePlay");
-		Assert.Equal(new[] { "high", "low", "mid", "high" }, All(output, "(\\w+) difficulty start"));
+		Assert.Equal(new[] { "high", "low", "mid", "high" }, Play.All(output, "(\\w+) difficulty start"));
 		Assert.Contains("lowdiff(Clone): active True", output);
 	}
 
@@ -82,7 +78,7 @@ public class GamePlayTests
 			"GamePlay", Play.Ints(("bullets", 10), ("totalcash", 100)));
 		Assert.Equal("120", Play.Last(output, "totalcash ="));
 		Assert.Contains("text \"20\"", output);
-		Assert.Equal("\"20\"", All(output, "TextMesh: text (\"\\d+\")")[1]);
+		Assert.Equal("\"20\"", Play.All(output, "TextMesh: text (\"\\d+\")")[1]);
 		Assert.Contains("cylinder15(Clone): active True", output);
 		Assert.Equal("5", Play.Last(output, "static cntPlayerLife"));
 		Assert.Contains("jumbo(Clone): active True", output);
@@ -93,11 +89,11 @@ public class GamePlayTests
 	{
 		string output = Play.Run("wait 5;send scriptObject AddPowerCollectibles;send scriptObject AddPowerCollectibles;hit playertruck power_strom;wait 1;show Main Camera;show playertruck;"
 			+ "show Directional_light;wait 12;show playertruck/body;show playertruck;wait 4;hit playertruck power_hollow;show playertruck/body;show playertruck/FL;wait 13;show playertruck/body", "GamePlay");
-		Assert.Equal(new[] { "150", "80" }, All(output, "static carInitialSpeed (\\d+)"));
+		Assert.Equal(new[] { "150", "80" }, Play.All(output, "static carInitialSpeed (\\d+)"));
 		Assert.Equal("101", Play.Last(output, "fieldOfView"));
 		Assert.Contains("lightflicker: enabled True", output);
-		Assert.Equal(new[] { "running", "blinking" }, All(output, "static stromstatus (\\w+)"));
-		Assert.Equal(new[] { "truckbody0", "hollowbody", "truckbody0 (Instance)" }, All(output, "material ([\\w ()]+) RGBA").Where(m => m.Contains("body")));
+		Assert.Equal(new[] { "running", "blinking" }, Play.All(output, "static stromstatus (\\w+)"));
+		Assert.Equal(new[] { "truckbody0", "hollowbody", "truckbody0 (Instance)" }, Play.All(output, "material ([\\w ()]+) RGBA").Where(m => m.Contains("body")));
 		Assert.Contains("material hollowtyre", output);
 	}
 
@@ -116,10 +112,10 @@ public class GamePlayTests
 	public void PauseStopsTheGameAndResumeGoesOn()
 	{
 		string output = Play.Run("wait 5;tap btnPause;wait 1;" + Distance + ";wait 2;" + Distance + ";show Popup/popup_pause;tap btnResume;wait 1;" + Distance + ";show Popup/popup_pause", "GamePlay");
-		string[] distances = All(output, "text \"([\\d.]+)\"");
+		string[] distances = Play.All(output, "text \"([\\d.]+)\"");
 		Assert.Equal(distances[0], distances[1]);
 		Assert.True(float.Parse(distances[2]) > float.Parse(distances[1]));
-		Assert.Equal(new[] { "6.00", "50.00" }, All(output, "popup_pause: active True, tag Untagged, position \\(0.00, ([\\d.]+)"));
+		Assert.Equal(new[] { "6.00", "50.00" }, Play.All(output, "popup_pause: active True, tag Untagged, position \\(0.00, ([\\d.]+)"));
 	}
 
 	[Fact]
@@ -137,10 +133,10 @@ public class GamePlayTests
 		string output = Play.Run("wait 5;tap btnAddRightAmmo;tap btn200_bullets;tap btnOk;wait 0.5;show GUI/textAmmos_right;prefs;tap btnAddRightAmmo;tap btn400_bullets;"
 			+ "show Popup/popup_inapp/msg;tap btnOk;wait 0.5;show GUI/textAmmos_right;prefs;tap btnAddRightAmmo;wait 0.5;" + Distance + ";wait 1;" + Distance
 			+ ";tap btnClose_bullets;wait 1;" + Distance, "GamePlay", Play.Ints(("totalcash", 500)));
-		Assert.Equal(new[] { "200", "200" }, All(output, "text \"(\\d+)\"").Take(2));
-		Assert.Equal(new[] { "300", "300" }, All(output, "totalcash = (\\d+)"));
+		Assert.Equal(new[] { "200", "200" }, Play.All(output, "text \"(\\d+)\"").Take(2));
+		Assert.Equal(new[] { "300", "300" }, Play.All(output, "totalcash = (\\d+)"));
 		Assert.Contains("You don't have", output);
-		string[] distances = All(output, "text \"([\\d.]+)\"").Skip(2).ToArray();
+		string[] distances = Play.All(output, "text \"([\\d.]+)\"").Skip(2).ToArray();
 		Assert.Equal(distances[0], distances[1]);
 		Assert.True(float.Parse(distances[2]) > float.Parse(distances[1]));
 	}

@@ -42,5 +42,11 @@ static class Play
 		return m.Groups[1].Value.Trim();
 	}
 
+	/// <summary>The first group of every match of the pattern.</summary>
+	public static string[] All(string output, string pattern)
+	{
+		return Regex.Matches(output, pattern).Select(m => m.Groups[1].Value).ToArray();
+	}
+
 	public static int Count(string output, string what) { return Regex.Matches(output, Regex.Escape(what)).Count; }
 }

@@ -239,7 +239,7 @@ namespace UnityEngine
 
 		internal static void Report(MonoBehaviour b, string where, Exception ex)
 		{
-			Print("Exception in " + b.GetType().Name + "." + where + ": " + ex.GetType().Name + ": " + ex.Message + (Environment.GetEnvironmentVariable("STACK") != null ? ex.StackTrace : ""));
+			Print("Exception in " + b.GetType().Name + "." + where + ": " + ex.GetType().Name + ": " + ex.Message);
 		}
 
 		internal static void Send(GameObject[] targets, string method, object arg)
