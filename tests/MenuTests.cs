@@ -96,9 +96,11 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void EscapeQuits()
+	public void AMissingSceneIsReportedAndEscapeQuits()
 	{
-		string output = Play.Run("wait 0.1;key Escape;wait 0.1;show bgmusic", "MainMenu");
+		string output = Play.Run("wait 0.1;load Nowhere;tap btnMoreGames;key Escape;wait 0.1;show bgmusic", "MainMenu");
+		Assert.Contains("Error: Level 'Nowhere' (-1) couldn't be loaded", output);
+		Assert.Contains("Ad: StartApp ad shown", output);
 		Assert.EndsWith("Application: quit\n", output);
 	}
 }
