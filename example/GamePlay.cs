@@ -5,14 +5,6 @@ using UnityEngine;
 
 static partial class Scenes
 {
-	static GameObject Body(string name, GameObject parent, float x = 0, float y = 0, float z = 0, string tag = null, bool trigger = false, bool active = true)
-	{
-		GameObject go = Obj(name, parent, x, y, z, tag, active);
-		Paint(go, name);
-		Add<Collider>(go).isTrigger = trigger;
-		return go;
-	}
-
 	static ParticleEmitter Emitter(string name, GameObject parent, bool emit = false)
 	{
 		ParticleEmitter emitter = Add<ParticleEmitter>(Obj(name, parent));

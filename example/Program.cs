@@ -31,6 +31,13 @@ static class Program
 		for (int i = 0; i < count && !Engine.quit; i++) Engine.Frame(FrameTime);
 	}
 
+	/// <summary>Runs one frame with the player's input taken inside it, after FixedUpdate.</summary>
+	static void DuringFrame(Action input)
+	{
+		Engine.input = input;
+		Frames(1);
+	}
+
 	static GameObject Active(string name)
 	{
 		GameObject go = Engine.Find(name);
@@ -51,29 +58,26 @@ static class Program
 			case "tilt": Input.acceleration = new Vector3(Number(w[1]), Number(w[2]), Number(w[3])); break;
 			case "key": Input.held.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); break;
 			case "tap":
-				Engine.input = () =>
+				DuringFrame(() =>
 				{
 					GameObject button = Active(w[1]);
 					if (button != null) { Touch(button, "OnMouseDown"); Touch(button, "OnMouseUp"); }
-				};
-				Frames(1);
+				});
 				break;
 			case "hit":
 			case "leave":
-				Engine.input = () =>
+				DuringFrame(() =>
 				{
 					GameObject a = Active(w[1]), b = Active(w[2]);
 					if (a != null && b != null) Contact(a, b, w[0] == "hit");
-				};
-				Frames(1);
+				});
 				break;
 			case "send":
-				Engine.input = () =>
+				DuringFrame(() =>
 				{
 					GameObject target = Active(w[1]);
 					if (target != null) target.SendMessage(w[2], w.Length > 3 ? w[3] : null);
-				};
-				Frames(1);
+				});
 				break;
 			case "click":
 				Engine.clickedButton = string.Join(" ", w.Skip(1));

@@ -69,10 +69,17 @@ static partial class Scenes
 	/// scene's script listens to.</summary>
 	static GameObject Button(string name, GameObject parent, string tag = "tagButtonClickable", float x = 0, float y = 0)
 	{
-		GameObject go = Obj(name, parent, x, y, tag: tag);
-		Paint(go, name);
-		Add<Collider>(go);
+		GameObject go = Body(name, parent, x, y, tag: tag);
 		buttons.Add(Add<ObserverCollider>(go));
+		return go;
+	}
+
+	/// <summary>A solid or trigger object that can be touched or hit: a renderer and a collider.</summary>
+	static GameObject Body(string name, GameObject parent, float x = 0, float y = 0, float z = 0, string tag = null, bool trigger = false, bool active = true)
+	{
+		GameObject go = Obj(name, parent, x, y, z, tag, active);
+		Paint(go, name);
+		Add<Collider>(go).isTrigger = trigger;
 		return go;
 	}
 

@@ -144,9 +144,15 @@ namespace UnityEngine
 
 		internal static void RemoveComponent(Component c)
 		{
+			Retire(c);
+			c.gameObject.components.Remove(c);
+		}
+
+		/// <summary>Marks a component destroyed: OnDisable if it was live, and its invokes and coroutines go.</summary>
+		static void Retire(Component c)
+		{
 			c.destroyed = true;
 			if (c is MonoBehaviour b && b.live) { b.live = false; Call(b, "OnDisable"); }
-			c.gameObject.components.Remove(c);
 			invokes.RemoveAll(i => ReferenceEquals(i.owner, c));
 			routines.RemoveAll(r => ReferenceEquals(r.owner, c));
 		}
@@ -157,13 +163,7 @@ namespace UnityEngine
 			root.transform.SetParent(null);
 			foreach (GameObject g in root.Tree(false).ToArray())
 			{
-				foreach (Component c in g.components.ToArray())
-				{
-					c.destroyed = true;
-					if (c is MonoBehaviour b && b.live) { b.live = false; Call(b, "OnDisable"); }
-					invokes.RemoveAll(i => ReferenceEquals(i.owner, c));
-					routines.RemoveAll(r => ReferenceEquals(r.owner, c));
-				}
+				foreach (Component c in g.components.ToArray()) Retire(c);
 				g.destroyed = true;
 				scene.Remove(g);
 			}
@@ -284,7 +284,7 @@ namespace UnityEngine
 			{
 				bool more;
 				try { more = c.stack.Peek().MoveNext(); }
-				catch (Exception ex) { Report(c.owner, "coroutine", ex); more = false; c.stack.Clear(); break; }
+				catch (Exception ex) { Report(c.owner, "coroutine", ex); c.stack.Clear(); break; }
 				if (!more) { c.stack.Pop(); continue; }
 				object y = c.stack.Peek().Current;
 				if (y is IEnumerator inner) { c.stack.Push(inner); continue; }
