@@ -34,10 +34,15 @@ public class iTween : MonoBehaviour
 
 	static float Number(object value) { return Convert.ToSingle(value, System.Globalization.CultureInfo.InvariantCulture); }
 
-	/// <summary>A new tween of the same kind on the target replaces the old one.</summary>
+	/// <summary>A new tween of the same kind on the target replaces the old one; one with the
+	/// same arguments as the old one is dropped, and the old one runs on.</summary>
 	static void Launch(GameObject target, string kind, Hashtable args)
 	{
-		foreach (iTween old in target.components.OfType<iTween>().Where(t => t.kind == kind).ToArray()) Engine.RemoveComponent(old);
+		foreach (iTween old in target.components.OfType<iTween>().Where(t => t.kind == kind).ToArray())
+		{
+			if (old.args.Count == args.Count && args.Keys.Cast<object>().All(k => old.args.Contains(k) && Equals(old.args[k], args[k]))) return;
+			Engine.RemoveComponent(old);
+		}
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.args = args;
