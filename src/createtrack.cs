@@ -144,6 +144,8 @@ public class createtrack : MonoBehaviour {
 		powerLifePool = new GameObjectPool(arrPowerLife, true);
 		
 		currDifficulty = Difficulty.low;
+		// The first marker, as ChangeDifficulty places the later ones; Camera.main is still off here.
+		Instantiate (Resources.Load ("prefabs/obstacles/middiff"), new Vector3 (0, 0, GameObject.Find("Main Camera").transform.position.z - lowDiffDist), Quaternion.identity);
 		Weapon_Primary = GameObject.Find("playertruck/Weapon_Primary");
 		Weapon_Secondary = GameObject.Find("playertruck/Weapon_Secondary");
 		cntRaodPatch = 0;
