@@ -318,13 +318,13 @@ public class GameplayUI : MonoBehaviour {
     //-----------------------------------------------------------------
     void LifebarMinus(int damage){
         Vector3 temp = trLifeBar.localScale;
-        // Each call shrinks the bar by one unit whatever the damage value is. This method only
+        // Each call shrinks the bar by one unit per point of damage. This method only
         // reads cntPlayerLife to detect game over; it does not change it.
-        temp.x -= lifebarDivider;
+        temp.x -= lifebarDivider*damage;
         trLifeBar.localScale = temp ;
         
         Vector3 temp2 = trLifeBar.position;
-        temp2.x -= lifebarDivider/2;
+        temp2.x -= lifebarDivider*damage/2;
         trLifeBar.position = temp2 ;       
         
         // This branch runs on every call made while life is at zero or below, so callers must stop
