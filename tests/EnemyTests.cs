@@ -15,11 +15,12 @@ public class EnemyTests
 	public void EnemyRoundsCostTheTruckLivesExceptWhileAPowerRuns()
 	{
 		string output = Play.Run(Enemies + "hit playertruck policecar_a/weaponrange;hit playertruck policecar_b/weaponrange;wait 0.3;show _bullets;"
-			+ "hit playertruck enemybullet;show playertruck;show GUI/top_center_lifebar/bar_green;hit playertruck enemygrenade;show playertruck;"
+			+ "hit playertruck enemybullet;show playertruck;show GUI/top_center_lifebar/bar_green;hit playertruck enemygrenade;show playertruck;show GUI/top_center_lifebar/bar_green;"
 			+ Storm + "hit playertruck power_strom;hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck", "GamePlay");
 		Assert.Contains("enemybullet+", output);
 		Assert.Equal(new[] { "4", "1", "1" }, Play.All(output, "static cntPlayerLife (-?\\d+)"));
-		Assert.Contains("scale (4.00, 1.00, 1.00)", output);
+		Assert.Equal(new[] { "4.00", "1.00" }, Play.All(output, "bar_green: .*scale \\(([\\d.]+)"));
+		Assert.Equal(new[] { "-0.50", "-2.00" }, Play.All(output, "bar_green: .*local \\(([-\\d.]+)"));
 		string rocket = Play.Run(Enemies + "hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck", "GamePlay");
 		Assert.Equal("0", Play.Last(rocket, "static cntPlayerLife"));
 	}

@@ -65,9 +65,17 @@ public class GamePlayTests
 	[Fact]
 	public void DifficultyMarkersCycleLowMidHigh()
 	{
-		string output = Play.Run("wait 5;send scriptObject ChangeDifficulty low;hit playertruck lowdiff(Clone);hit playertruck middiff(Clone);hit playertruck highdiff(Clone);show lowdiff(Clone)", "GamePlay");
-		Assert.Equal(new[] { "high", "low", "mid", "high" }, Play.All(output, "(\\w+) difficulty start"));
-		Assert.Contains("lowdiff(Clone): active True", output);
+		string output = Play.Run("wait 5;show middiff(Clone);hit playertruck middiff(Clone);hit playertruck highdiff(Clone);hit playertruck lowdiff(Clone)", "GamePlay");
+		Assert.Contains("middiff(Clone): active True, tag Untagged, position (0.00, 0.00, -803.00)", output);
+		Assert.Equal(new[] { "mid", "high", "low" }, Play.All(output, "(\\w+) difficulty start"));
+	}
+
+	[Fact]
+	public void CoinIconPulsesTowardTwoAndBack()
+	{
+		string output = Play.Run("wait 0.3;show GUI/top_left_cash/coinicon;wait 0.2;show GUI/top_left_cash/coinicon;wait 0.3;show GUI/top_left_cash/coinicon", "GamePlay");
+		float[] scales = Play.All(output, "coinicon: .*scale \\(([\\d.]+)").Select(float.Parse).ToArray();
+		Assert.True(1 < scales[0] && scales[0] < scales[1] && scales[1] <= 2 && scales[2] < scales[1], string.Join(" ", scales));
 	}
 
 	[Fact]
