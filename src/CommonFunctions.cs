@@ -62,7 +62,7 @@ public class CommonFunctions : MonoBehaviour
 	};
 
 	public static void getPlayerData() {
-		for(int i=0;i<CommonFunctions.totalPlayerTrucks-1;i++) {
+		for(int i=0;i<CommonFunctions.totalPlayerTrucks;i++) {
 			gameDictionary.Remove ("playertruck_" + i + "locked");
 			// Remove then Add acts as an overwrite. Add alone would throw on the existing key.
 			gameDictionary.Add ("playertruck_" + i + "locked", PlayerPrefs.GetString("playertruck_" + i + "locked"));
@@ -94,7 +94,7 @@ public class CommonFunctions : MonoBehaviour
 	}
 
 	public static void savePlayerData() {
-		for(int i=0;i<CommonFunctions.totalPlayerTrucks-1;i++) {
+		for(int i=0;i<CommonFunctions.totalPlayerTrucks;i++) {
 			PlayerPrefs.SetString ("playertruck_" + i + "locked", gameDictionary["playertruck_" + i + "locked"]);
 		}
 	}

@@ -363,7 +363,7 @@ public class GameplayUI : MonoBehaviour {
             if(Application.platform==RuntimePlatform.Android){
                 // The score is sent as hundredths of the displayed distance, so 5.40 is reported
                 // as 540. The report is made only on Android.
-                Social.ReportScore((long) (dispMiles*100), CommonFunctions.highScoreId, (bool success) => {
+                Social.ReportScore((long) Mathf.Round(dispMiles*100), CommonFunctions.highScoreId, (bool success) => {
                     Debug.Log(success ? "Reported score successfully" : "Failed to report score");
                 });
             }

@@ -36,8 +36,8 @@ public class MachineGun : MonoBehaviour {
 	void OnEnable()
 	{
 		// Enemy guns refill to 20 rounds each time they are enabled, so a reused enemy starts with
-		// full ammo.
-		if(!isPlayerBullet){
+		// full ammo; FireOneShot's re-enable for the muzzle flash, on the frame of the shot, does not.
+		if(!isPlayerBullet && m_LastFrameShot != Time.frameCount){
 			bulletsLeft =20;
 		}
 	}
@@ -188,7 +188,7 @@ public class MachineGun : MonoBehaviour {
 		// nextFireTime past the current time.
 		while (nextFireTime < Time.time)
 		{
-			while (shotCounter < roundsPerShot)
+			while (shotCounter < roundsPerShot && bulletsLeft > 0)
 			{
 				FireOneShot();
 				shotCounter += 1;

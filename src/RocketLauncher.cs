@@ -21,9 +21,8 @@ public class RocketLauncher : MonoBehaviour {
 		if(Time.time > reloadTime + lastShot && ammoCount > 0)
 		{
 			Rigidbody rocketclone = Instantiate(projectile,new Vector3(trSpawnPoint.position.x,trSpawnPoint.position.y,trSpawnPoint.position.z+.1F),trSpawnPoint.rotation) as Rigidbody;
-					// Velocity comes from the launcher's world x/z position, turned into a world
-					// direction, so it varies with where the launcher stands.
-					rocketclone.velocity = transform.TransformDirection(new Vector3(transform.position.x, 0, transform.position.z));
+					// The rocket flies along the launcher's forward at initialSpeed.
+					rocketclone.velocity = transform.TransformDirection(new Vector3(0, 0, initialSpeed));
 					trSpawnPoint.GetComponent<AudioSource>().Play();
 					// This keeps the rocket from colliding with its own vehicle. Both objects need
 					// a Collider.

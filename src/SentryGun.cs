@@ -38,9 +38,9 @@ public class SentryGun : MonoBehaviour {
 				
 		Vector3 targetRelativePos = target.position - transform.position; 
 		
-		// Fires only once the barrel is within shootAngleDistance degrees of the target;
-		// attackRange and line of sight are not checked here.
-		if(Vector3.Angle(targetDir,targetRelativePos) < shootAngleDistance)
+		// Fires only once the barrel is within shootAngleDistance degrees of the target, and the
+		// target is within attackRange and in line of sight.
+		if(Vector3.Angle(targetDir,targetRelativePos) < shootAngleDistance && CanSeeTarget())
 		{
 			// SendMessage needs a Fire receiver on this same object and logs an error if none
 			// exists.

@@ -274,9 +274,8 @@ public class carscript : MonoBehaviour
 			return;
 		}
 
-		// Each frame's distance is cast to int before it is added. A frame that moves less than
-		// one unit adds nothing to runDistance.
-		runDistance += (int) Vector3.Distance(transform.position, lastPosition);
+		// Each frame's distance is added whole, fractions included.
+		runDistance += Vector3.Distance(transform.position, lastPosition);
 		lastPosition =transform.position;		
 		if(carInitialSpeed > 10)
 		{

@@ -21,6 +21,7 @@ public class policecar : MonoBehaviour {
 	public float forceVolume = 4000;
 	private bool ObjectDetonated = false;
 	private GameObject enemyExp = null;
+	private float actualDetonationDelay;
 	private GameObject objCreateTrack;
 	public GameObject[] weaponList;
 	
@@ -31,9 +32,10 @@ public class policecar : MonoBehaviour {
 
     void OnEnable()
 	{
-		// Each activation from the pool restores full resistance and the spawn position, rotation
-		// and colour.
+		// Each activation from the pool restores full resistance, the detonation delay and the
+		// spawn position, rotation and colour.
 		countResistance = enemyResistance;
+		DetonationDelay = actualDetonationDelay;
 		actualRotation = gameObject.transform.rotation;
 		actualPosition = gameObject.transform.position;
 		ObjectDetonated = false;
@@ -53,6 +55,7 @@ public class policecar : MonoBehaviour {
 
 	void Awake() {
 		objCreateTrack = GameObject.Find("scriptObject");
+		actualDetonationDelay = DetonationDelay;
 	}
 
 	void Start()
@@ -109,8 +112,7 @@ public class policecar : MonoBehaviour {
 				}
 				// A ram destroys the enemy at once, with no detonation delay.
 				countResistance = 0;
-				// The zero delay stays for the next reuse from the pool, because OnEnable does not
-				// restore it.
+				// OnEnable restores the delay for the next reuse from the pool.
 				DetonationDelay = 0;
 				break;
 		}
@@ -191,8 +193,9 @@ public class policecar : MonoBehaviour {
 	
 	void ResetObject() {
         // Runs on disable so the pooled vehicle comes back with its collider, position and frozen
-        // body restored.
+        // body restored, and no longer holds the explosion that the pool hands out again.
         gameObject.GetComponent<Collider>().enabled = true;
+        enemyExp = null;
         gameObject.transform.position = actualPosition;
 		if(!hasAdjascent) {
 			if(gameObject.GetComponent<Animation>()) {

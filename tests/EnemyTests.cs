@@ -16,11 +16,13 @@ public class EnemyTests
 	{
 		string output = Play.Run(Enemies + "hit playertruck policecar_a/weaponrange;hit playertruck policecar_b/weaponrange;wait 0.3;show _bullets;"
 			+ "hit playertruck enemybullet;show playertruck;show GUI/top_center_lifebar/bar_green;hit playertruck enemygrenade;show playertruck;show GUI/top_center_lifebar/bar_green;"
-			+ Storm + "hit playertruck power_strom;hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck", "GamePlay");
+			+ Storm + "hit playertruck power_strom;hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck;"
+			+ "wait 3;show policecar_a/EnemyGun_machinegun", "GamePlay");
 		Assert.Contains("enemybullet+", output);
 		Assert.Equal(new[] { "4", "1", "1" }, Play.All(output, "static cntPlayerLife (-?\\d+)"));
 		Assert.Equal(new[] { "4.00", "1.00" }, Play.All(output, "bar_green: .*scale \\(([\\d.]+)"));
 		Assert.Equal(new[] { "-0.50", "-2.00" }, Play.All(output, "bar_green: .*local \\(([-\\d.]+)"));
+		Assert.Equal("16", Play.Last(output, "bulletsLeft"));
 		string rocket = Play.Run(Enemies + "hit playertruck rockettruck/weaponrange;wait 0.3;hit playertruck enemyrocket;show playertruck", "GamePlay");
 		Assert.Equal("0", Play.Last(rocket, "static cntPlayerLife"));
 	}
@@ -39,7 +41,7 @@ public class EnemyTests
 		string[] distances = Play.All(output, "text \"([\\d.]+)\"");
 		Assert.Equal(distances[0], distances[1]);
 		Assert.Equal(distances[0], Play.Last(output, "longestfight ="));
-		Assert.Contains("Social: score " + (int)(float.Parse(distances[0]) * 100) + " reported", output);
+		Assert.Contains("Social: score " + int.Parse(distances[0].Replace(".", "")) + " reported", output);
 		Assert.Contains("Ad: StartApp ad shown", output);
 		Assert.Contains("fireafterexplosion(Clone): active True", output);
 		Assert.Contains("Nothing is named fireafterexplosion(Clone)", output);
@@ -94,6 +96,11 @@ public class EnemyTests
 		Assert.Contains("material policecar_a (Instance) RGBA(1.000, 1.000, 1.000", Regex.Match(output, "policecar_a: active True(.*\n)+?  Collider").Value);
 		Assert.Contains("Collider: enabled True", Regex.Match(output, "policecar_a: active True(.*\n){4}").Value);
 		Assert.Equal(new[] { "1", "2" }, Play.All(output, "enemiesdestroyed = (\\d+)"));
+		string reused = Play.Run(Enemies + "wait 10;" + Fire + "hit policecar_a playerbullet;hit policecar_a playerbullet;hit policecar_a playerbullet;wait 0.3;show explosion;wait 0.45;"
+			+ "send scriptObject AddEnemy;send scriptObject AddEnemy;send scriptObject AddEnemy;send scriptObject AddEnemy;wait 0.1;show explosion;show policecar_a", "GamePlay");
+		string[] blast = Play.All(reused, "explosion: active True, tag Untagged, position (\\(.*?\\))");
+		Assert.Equal(blast[0], blast[1]);
+		Assert.NotEqual(blast[0], Play.All(reused, "policecar_a: active True, tag Untagged, position (\\(.*?\\))").Single());
 	}
 
 	[Fact]
@@ -109,15 +116,14 @@ public class EnemyTests
 	}
 
 	[Fact]
-	public void SentryAimsThenFiresOncePerReloadAndItsRoundsExplodeAndHandTheViewBack()
+	public void SentryFiresForwardOnlyWithinRangeAndItsRoundsExplodeAndHandTheViewBack()
 	{
-		string output = Play.Run("wait 0.1;show sentry;wait 3;show sentry;wait 4;show sentry;wait 5;hit sentryrocket(Clone) playertruck;show smallexplosion(Clone);show Camera;show Main Camera;"
+		string output = Play.Run("wait 0.1;show sentry;wait 10;show sentry;wait 2.5;show sentry;show sentryrocket(Clone);hit sentryrocket(Clone) playertruck;show smallexplosion(Clone);show Camera;show Main Camera;"
 			+ "show playertruck;hit sentrybullet(Clone) trafficcar;show trafficcar;wait 30;show turret", "GamePlay");
-		string[] ammo = Play.All(output, "ammoCount (\\d+)");
-		Assert.Equal("100", ammo[0]);
-		Assert.True(int.Parse(ammo[1]) < 100);
-		Assert.Equal(int.Parse(ammo[1]) - 2, int.Parse(ammo[2]));
-		Assert.Equal("0", ammo.Last());
+		Assert.Equal(new[] { "100", "100", "99", "0" }, Play.All(output, "ammoCount (\\d+)"));
+		float[] velocity = Regex.Match(output, "velocity \\(([-\\d.]+), ([-\\d.]+), ([-\\d.]+)\\), constraints None\n  Rocket:").Groups.Values.Skip(1).Select(g => float.Parse(g.Value)).ToArray();
+		Assert.InRange(System.MathF.Sqrt(velocity.Sum(v => v * v)), 9.9f, 10.1f);
+		Assert.True(velocity[2] > 9, "the rocket flies along the sentry's forward, toward the truck");
 		Assert.Contains("smallexplosion(Clone): active True, tag Untagged, position (", output);
 		Assert.Contains(", 0.70, ", Regex.Match(output, "smallexplosion\\(Clone\\): .*").Value);
 		Assert.Contains("Camera: enabled False", Regex.Match(output, "Camera: active .*\n.*\n.*").Value);

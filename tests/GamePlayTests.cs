@@ -38,7 +38,7 @@ public class GamePlayTests
 		string output = Play.Run("wait 5;" + Distance + ";show track_jungle;wait 2;" + Distance + ";show track_jungle;tilt 0.3 0 -0.9;wait 0.2;show playertruck;wait 3;show playertruck;"
 			+ "tilt 0 0 -1;key LeftArrow;wait 0.1;show playertruck;key RightArrow;wait 0.1;show playertruck", "GamePlay");
 		string[] distances = Play.All(output, "text \"([\\d.]+)\"");
-		Assert.True(float.Parse(distances[1]) > float.Parse(distances[0]));
+		Assert.InRange(float.Parse(distances[1]) - float.Parse(distances[0]), 0.075f, 0.1f);
 		Assert.Equal(new[] { "0.00", "-2080.00" }, Play.All(output, "track_jungle: active True, tag Untagged, position \\(0.00, 0.00, ([-\\d.]+)\\)"));
 		string[] x = Play.All(output, "playertruck: active True, tag Player, position \\(([-\\d.]+),");
 		Assert.Equal(new[] { "-6.50", "4.00", "-4.00" }, x.Skip(1));
@@ -48,14 +48,14 @@ public class GamePlayTests
 	[Fact]
 	public void RoadSpawnsObstaclesThenAnEnemyCashEveryTwoSecondsAndAmmoWhenLow()
 	{
-		string output = Play.Run("wait 5.2;show obstacle_a;show obstacle_b;show _cashCollectibles;wait 5;show obstacle_a;show obstacle_b;show policecar_a;show policecar_b;show armoredcar;"
-			+ "wait 5;show policecar_a;show policecar_b;show armoredcar;show _cashCollectibles;wait 2;show ammo_bullet_SG(Clone)", "GamePlay", Play.Ints(("bullets", 10)));
+		string output = Play.Run("wait 5.2;show obstacle_a;show obstacle_b;show _cashCollectibles;wait 5;show obstacle_a;show obstacle_b;show policecar_a;show policecar_b;show armoredcar;show rockettruck;"
+			+ "wait 5;show policecar_a;show policecar_b;show armoredcar;show rockettruck;show _cashCollectibles;wait 2;show ammo_bullet_SG(Clone)", "GamePlay", Play.Ints(("bullets", 10)));
 		string[] obstacles = Play.All(output, "obstacle_\\w: active (\\w+)");
 		Assert.Equal(1, obstacles.Take(2).Count(a => a == "True"));
 		Assert.Equal(new[] { "True", "True" }, obstacles.Skip(2));
-		string[] enemies = Play.All(output, "(?:policecar_\\w|armoredcar): active (\\w+)");
-		Assert.Equal(0, enemies.Take(3).Count(a => a == "True"));
-		Assert.Equal(1, enemies.Skip(3).Count(a => a == "True"));
+		string[] enemies = Play.All(output, "(?:policecar_\\w|armoredcar|rockettruck): active (\\w+)");
+		Assert.Equal(0, enemies.Take(4).Count(a => a == "True"));
+		Assert.Equal(1, enemies.Skip(4).Count(a => a == "True"));
 		string[] cash = Play.All(output, "children ((?:cash. ?)+)");
 		Assert.Equal(0, cash[0].Count(c => c == '+'));
 		Assert.Equal(5, cash[1].Count(c => c == '+'));
@@ -114,6 +114,9 @@ public class GamePlayTests
 		Assert.Equal(4, Play.Count(output, "playerbullet+"));
 		Assert.Contains("btnAddRightAmmo: active True, tag tagButtonClickable, position (18.00", output);
 		Assert.Contains("  iTween: enabled True; isRunning True", output);
+		string last = Play.Run("wait 5;tap btnBulletRight;wait 0.7;show _bullets;prefs", "GamePlay", Play.Ints(("bullets", 1)));
+		Assert.Equal(1, Play.Count(last, "playerbullet+"));
+		Assert.Equal("0", Play.Last(last, "bullets ="));
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's built-in components and assets: renderers and materials,
-// cameras, colliders, rigidbodies and contacts, audio, lights, text meshes, particle emitters and
-// animations. Nothing is drawn, simulated or heard: each keeps the state that the scripts set and
-// read, and the host prints it.
+// cameras, colliders, rigidbodies, contacts and line casts, audio, lights, text meshes, particle
+// emitters and animations. Nothing is drawn, simulated or heard: each keeps the state that the
+// scripts set and read, and the host prints it.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -105,8 +105,34 @@ namespace UnityEngine
 			Engine.ignored.Add((collider2, collider1));
 		}
 
-		/// <summary>There is no geometry to cast against: nothing is hit.</summary>
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+		/// <summary>The nearest enabled collider of an active object that the segment enters, each
+		/// taken as an upright box of its object's scale. One that holds the start is not hit.</summary>
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
+		{
+			hitInfo = new RaycastHit();
+			float nearest = float.MaxValue;
+			foreach (GameObject g in Engine.scene)
+			{
+				Collider c = g.GetComponent<Collider>();
+				if (c == null || !c.enabled || !g.activeInHierarchy) continue;
+				Vector3 from = start - g.transform.position, d = end - start, half = g.transform.localScale * 0.5f;
+				float enter = 0, exit = 1;
+				Slab(from.x, d.x, half.x, ref enter, ref exit);
+				Slab(from.y, d.y, half.y, ref enter, ref exit);
+				Slab(from.z, d.z, half.z, ref enter, ref exit);
+				if (enter > 0 && enter <= exit && enter < nearest) { nearest = enter; hitInfo.transform = g.transform; }
+			}
+			return hitInfo.transform != null;
+		}
+
+		/// <summary>Narrows the part of the segment, enter to exit, that lies between two faces.</summary>
+		static void Slab(float from, float d, float half, ref float enter, ref float exit)
+		{
+			if (d == 0) { if (System.Math.Abs(from) > half) exit = -1; return; }
+			float t1 = (-half - from) / d, t2 = (half - from) / d;
+			enter = System.Math.Max(enter, System.Math.Min(t1, t2));
+			exit = System.Math.Min(exit, System.Math.Max(t1, t2));
+		}
 	}
 
 	public class AudioClip : Object
