@@ -860,28 +860,28 @@ public class GameplayUI : MonoBehaviour {
                     rightsideAmmos += purchasedAmmoNumbers;
                     totalcash -= purchasedCashValue;
                     PlayerPrefs.SetInt("totalcash", totalcash);
-                    ((MachineGun)trPlayerTruck.FindChild("Weapon_Primary").GetComponent<MachineGun>()).SendMessage("AddBullets", purchasedAmmoNumbers);
+                    trPlayerTruck.FindChild("Weapon_Primary").GetComponent<MachineGun>().SendMessage("AddBullets", purchasedAmmoNumbers);
                     BulletCounterRight();
                     break;
                 case "grenades":
                     leftsideAmmos+=purchasedAmmoNumbers;
                     totalcash -= purchasedCashValue;
                     PlayerPrefs.SetInt("totalcash", totalcash);
-                    ((MachineGun)trPlayerTruck.FindChild("Weapon_Secondary").GetComponent<MachineGun>()).SendMessage("AddBullets", purchasedAmmoNumbers);
+                    trPlayerTruck.FindChild("Weapon_Secondary").GetComponent<MachineGun>().SendMessage("AddBullets", purchasedAmmoNumbers);
                     BulletCounterLeft();
                     break;
                 case "missiles":
                     leftsideAmmos+=purchasedAmmoNumbers;
                     totalcash -= purchasedCashValue;
                     PlayerPrefs.SetInt("totalcash", totalcash);
-                    ((MachineGun)trPlayerTruck.FindChild("Weapon_Secondary").GetComponent<MachineGun>()).SendMessage("AddBullets", purchasedAmmoNumbers);
+                    trPlayerTruck.FindChild("Weapon_Secondary").GetComponent<MachineGun>().SendMessage("AddBullets", purchasedAmmoNumbers);
                     BulletCounterLeft();
                     break;
                 case "rockets":
                     leftsideAmmos+=purchasedAmmoNumbers;
                     totalcash -= purchasedCashValue;
                     PlayerPrefs.SetInt("totalcash", totalcash);
-                    ((MachineGun)trPlayerTruck.FindChild("Weapon_Secondary").GetComponent<MachineGun>()).SendMessage("AddBullets", purchasedAmmoNumbers);
+                    trPlayerTruck.FindChild("Weapon_Secondary").GetComponent<MachineGun>().SendMessage("AddBullets", purchasedAmmoNumbers);
                     BulletCounterLeft();
                     break;
                 
