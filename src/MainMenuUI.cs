@@ -19,7 +19,7 @@ public class MainMenuUI : MonoBehaviour {
 	private bool blnSound = false;
 	private GameObject goPopupbg;
 	private string[,] getPlayerTruckData;
-	private int totalTrucks = 3;
+	private int totalTrucks = CommonFunctions.totalPlayerTrucks;
 	
 	private GameObject gobtnRemoveAds;
 

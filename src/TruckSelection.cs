@@ -102,9 +102,9 @@ public class TruckSelection : MonoBehaviour {
 		#endregion
 		
 		#region - sounds -
-		// Two slots but only the button click is filled; index 0 is the only one played.
-		arrSounds = new AudioSource[2];
-		arrSounds[0] = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
+		// Only the button click is filled; the truckfall slot stays empty.
+		arrSounds = new AudioSource[(int)sounds.length];
+		arrSounds[(int)sounds.buttonclick] = GameObject.Find("sounds/buttonclick").GetComponent<AudioSource>();
 		#endregion
 		
 		foreach(ObserverCollider col in allColliders)
@@ -197,13 +197,13 @@ public class TruckSelection : MonoBehaviour {
 		// Ok and Cancel run on press; release returns early for them.
 		if(colliderName.Equals("btnOk"))
 		{
-			arrSounds[0].Play();
+			arrSounds[(int)sounds.buttonclick].Play();
 				// Slides the popup out; doneOk runs when the move ends.
 				iTween.MoveTo(goInAppPopup, iTween.Hash("x", 100.0f, "time", 0.3f, "easetype", iTween.EaseType.linear,"oncomplete","doneOk","oncompletetarget",this.gameObject));
 		}
 		else if(colliderName.Equals("btnCancel"))
 		{
-			arrSounds[0].Play();
+			arrSounds[(int)sounds.buttonclick].Play();
 				iTween.MoveTo(goInAppPopup, iTween.Hash("x", 100.0f, "time", 0.3f, "islocal", true,"easetype", iTween.EaseType.linear,"oncomplete","doneCancel","oncompletetarget",this.gameObject));
 		}
 	}
@@ -223,13 +223,13 @@ public class TruckSelection : MonoBehaviour {
 		switch(colliderName)
 		{
 		case "btnBack":
-				arrSounds[0].Play();
+				arrSounds[(int)sounds.buttonclick].Play();
 				Destroy(GameObject.Find("bgmusic"));
 				StartCoroutine(gotoScene("MainMenu"));
 			break;
 		
 		case "btnGo":
-			arrSounds[0].Play();
+			arrSounds[(int)sounds.buttonclick].Play();
 				Destroy(GameObject.Find("bgmusic"));
 				StartCoroutine(gotoScene("GamePlay"));
 			break;
@@ -239,7 +239,7 @@ public class TruckSelection : MonoBehaviour {
 			{
 				return;
 			}
-			arrSounds[0].Play();
+			arrSounds[(int)sounds.buttonclick].Play();
 			selectTruck1();
 			break;
 		
@@ -257,7 +257,7 @@ public class TruckSelection : MonoBehaviour {
 				return;
 			}
 			
-			arrSounds[0].Play();
+			arrSounds[(int)sounds.buttonclick].Play();
 			selectTruck2();
 			break;
 		
@@ -272,7 +272,7 @@ public class TruckSelection : MonoBehaviour {
 				return;
 			}
 			
-			arrSounds[0].Play();
+			arrSounds[(int)sounds.buttonclick].Play();
 			selectTruck3();
 			break;
 		
@@ -292,7 +292,7 @@ public class TruckSelection : MonoBehaviour {
 	private void OpenPopupTruckUnlock(int purchaseValue)
 	{
 		#region - sounds -
-		arrSounds[0].Play();
+		arrSounds[(int)sounds.buttonclick].Play();
 		#endregion
 		
 		goPopupbg.GetComponent<Renderer>().enabled = true;
@@ -624,7 +624,7 @@ public class TruckSelection : MonoBehaviour {
 	#region - scene navigation -
 	private IEnumerator gotoScene(string scenename)
 	{
-		arrSounds[0].Play();
+		arrSounds[(int)sounds.buttonclick].Play();
 		
 		// A short pause before loading so the click sound has time to play.
 		yield return new WaitForSeconds(0.1f);

@@ -9,7 +9,8 @@ public class carscript : MonoBehaviour
 
 	/// <summary>
 	/// The order of these entries is the arrSounds index. length must stay last, because it sizes
-	/// the array. The weapon-range callout depends on the military entries sitting at 6 to 11.
+	/// the array. The weapon-range callout picks from military_CoverMe up to, not including,
+	/// military_letsfight.
 	/// </summary>
 	private enum sounds
 	{
@@ -152,8 +153,8 @@ public class carscript : MonoBehaviour
 
 	void Awake()
 	{
-		// A timeout of −1 keeps the screen from dimming during play.
-		Screen.sleepTimeout = -1;
+		// NeverSleep keeps the screen from dimming during play.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		PlayerPrefs.SetInt("totalfights", PlayerPrefs.GetInt("totalfights") + 1);
 		isTruckCrashed = false;
 		achievementCash = PlayerPrefs.GetInt("achievement_cash");
@@ -213,7 +214,7 @@ public class carscript : MonoBehaviour
 		arrSounds[(int)sounds.military_TheyEverywhere] = GameObject.Find("sounds/snd_military_TheyEverywhere").GetComponent<AudioSource> ();
 
 		Invoke("StartBGMusic",1.0f);
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		carInitialSpeed = 20;
 
 		carMaxSpeed = 80;
@@ -671,9 +672,9 @@ public class carscript : MonoBehaviour
 			int conditionCall = UnityEngine.Random.Range(1,7);
 			if(conditionCall == 1 || conditionCall == 3 || conditionCall == 5)
 			{
-				// Range(6,12) yields indices 6 to 11, from military_CoverMe through
+				// The upper bound is excluded, so this picks military_CoverMe through
 				// military_TheyEverywhere. It never picks military_letsfight or military_alarm.
-				arrSounds[(int)UnityEngine.Random.Range(6,12)].Play();
+				arrSounds[UnityEngine.Random.Range((int)sounds.military_CoverMe,(int)sounds.military_letsfight)].Play();
 			}
 			
 			

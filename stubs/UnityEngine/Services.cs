@@ -35,6 +35,8 @@ namespace UnityEngine
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown;
 	}
 
+	public static class SleepTimeout { public const int NeverSleep = -1; }
+
 	public enum RuntimePlatform { Android }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
