@@ -53,7 +53,7 @@ public class AdjascentObject : MonoBehaviour {
         // small-explosion pool.
         if (explosion)
         {
-            GameObject temp=smallExpPool.SpawnRandom(transform.position, transform.rotation);
+            smallExpPool.SpawnRandom(transform.position, transform.rotation);
 
         }
         effectColor = new Color(0.22f, 0.22f, 0.22f);

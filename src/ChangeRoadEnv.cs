@@ -51,7 +51,6 @@ public class ChangeRoadEnv:MonoBehaviour {
 
 	void  OnTriggerEnter (Collider collision){
         Transform temp = collision.gameObject.transform;
-        string tempTag = collision.gameObject.tag;
         if (temp.name == "playertruck" && gameObject.tag=="tagBridgeStart")
         {
             // The instanced material name looks like "grassground (Instance)", so its first word

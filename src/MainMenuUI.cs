@@ -134,7 +134,6 @@ public class MainMenuUI : MonoBehaviour {
 	
 	public void processButtonsDown(ObserverTouch source)
 	{
-		string btnname =  source.TouchCollider.name;
 		if(source.TouchCollider.tag=="tagBtnColorChange")
 		{
 			iTween.PunchScale(source.TouchCollider.gameObject,iTween.Hash("x",0.8,"y",0.8,"z",0.8,"easetype",iTween.EaseType.linear,"looptype",iTween.LoopType.none));

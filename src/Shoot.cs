@@ -208,7 +208,6 @@ public class Shoot  : MonoBehaviour{
 	public  void processButtonsUp(ObserverTouch source)
 	{
 		source.TouchCollider.GetComponent<Renderer>().material = matGlowOff;
-		string colliderName = source.TouchCollider.name;	
 		
 	}
  }

@@ -186,15 +186,15 @@ public class createtrack : MonoBehaviour {
 			// Each case switches to a different level than its name and spawns a marker prefab 800
 			// units ahead.
 			setDifficulty("high");
-			GameObject objHighDiff = Instantiate (Resources.Load ("prefabs/obstacles/lowdiff"), new Vector3 (0, 0, Camera.main.transform.position.z - highDiffDist), Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("prefabs/obstacles/lowdiff"), new Vector3 (0, 0, Camera.main.transform.position.z - highDiffDist), Quaternion.identity);
 			break;
 		case "mid":
 			setDifficulty("low");
-			GameObject objLowDiff = Instantiate (Resources.Load ("prefabs/obstacles/middiff"), new Vector3 (0, 0, Camera.main.transform.position.z - lowDiffDist), Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("prefabs/obstacles/middiff"), new Vector3 (0, 0, Camera.main.transform.position.z - lowDiffDist), Quaternion.identity);
 			break;
 		case "high":
 			setDifficulty("mid");
-			GameObject objMidDiff = Instantiate (Resources.Load ("prefabs/obstacles/highdiff"), new Vector3 (0, 0, Camera.main.transform.position.z - midDiffDist), Quaternion.identity) as GameObject;
+			Instantiate (Resources.Load ("prefabs/obstacles/highdiff"), new Vector3 (0, 0, Camera.main.transform.position.z - midDiffDist), Quaternion.identity);
 			break;
 		}
 	}
@@ -274,7 +274,7 @@ public class createtrack : MonoBehaviour {
 	 */		
 	private void AddEnemy() {
 		if(carscript.blnPause == true || carscript.isGameOver == true) return;
-		GameObject objEnemy = enemiesPool.SpawnRandom(new Vector3 (0, 0, Camera.main.transform.position.z - AddObstaclesDist), Quaternion.identity);
+		enemiesPool.SpawnRandom(new Vector3 (0, 0, Camera.main.transform.position.z - AddObstaclesDist), Quaternion.identity);
 	}
 	
 	/*
@@ -301,7 +301,7 @@ public class createtrack : MonoBehaviour {
 		// Ammo for the primary weapon drops only when fewer than 30 bullets remain; the secondary
 		// threshold is 10.
 		if(Weapon_Primary.GetComponent<MachineGun>().bulletsLeft < addAmmoCollectiblePrimaryAfter) {
-			GameObject power = Instantiate(Resources.Load("prefabs/power/" + weaponsCollectibles[0]), new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddWeaponsCollectDist), Quaternion.identity) as GameObject;
+			Instantiate(Resources.Load("prefabs/power/" + weaponsCollectibles[0]), new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddWeaponsCollectDist), Quaternion.identity);
 		}
 	}
 	
@@ -312,7 +312,7 @@ public class createtrack : MonoBehaviour {
 		if(carscript.blnPause == true || carscript.isGameOver == true) return;
 		// The null check covers trucks that have no secondary weapon.
 		if(Weapon_Secondary && Weapon_Secondary.GetComponent<MachineGun>().bulletsLeft < addAmmoCollectibleSecondaryAfter) {
-			GameObject power = Instantiate(Resources.Load("prefabs/power/" + weaponsCollectibles[1]), new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddWeaponsCollectDist), Quaternion.identity) as GameObject;	
+			Instantiate(Resources.Load("prefabs/power/" + weaponsCollectibles[1]), new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddWeaponsCollectDist), Quaternion.identity);	
 		}
 	}
 
@@ -321,7 +321,7 @@ public class createtrack : MonoBehaviour {
 	 */
 	private void AddWeaponsCollectibles() {
 		if(carscript.blnPause == true || carscript.isGameOver == true) return;		
-		GameObject power = Instantiate (Resources.Load ("prefabs/power/" + weaponsCollectibles[UnityEngine.Random.Range(0, weaponsCollectibles.Length)]), new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddWeaponsCollectDist), Quaternion.identity) as GameObject;	
+		Instantiate (Resources.Load ("prefabs/power/" + weaponsCollectibles[UnityEngine.Random.Range(0, weaponsCollectibles.Length)]), new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddWeaponsCollectDist), Quaternion.identity);	
 		
 	}
 	
@@ -331,7 +331,7 @@ public class createtrack : MonoBehaviour {
 	private void AddPointsCollectibles() {
 		if(carscript.blnPause == true || carscript.isGameOver == true) return;		
 		if (carscript.isStartingScenario == true) return;
-		GameObject collectibleCash = cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddPointsCollectDist), Quaternion.identity,true);
+		cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary),0 ,Camera.main.transform.position.z - AddPointsCollectDist), Quaternion.identity,true);
 	}
 
 	/*
@@ -344,7 +344,7 @@ public class createtrack : MonoBehaviour {
 			AddEnemy();
 			countObstacles=0;
 		} else {
-			GameObject obstObj = obstPool.SpawnRandom(new Vector3(0,0,Camera.main.transform.position.z - AddObstaclesDist),Quaternion.identity);
+			obstPool.SpawnRandom(new Vector3(0,0,Camera.main.transform.position.z - AddObstaclesDist),Quaternion.identity);
 			countObstacles++;
 		}
 	}

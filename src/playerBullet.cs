@@ -74,7 +74,7 @@ public class playerBullet : MonoBehaviour {
 		// Hits on an obstacle root make no explosion and keep the projectile active.
 		if(collision.gameObject.transform.root.tag != "tagObstacles") {
 			Vector3 contactPoint = collision.contacts[0].point;
-			GameObject objExp = smallExpPool.SpawnRandom(contactPoint,Quaternion.identity);
+			smallExpPool.SpawnRandom(contactPoint,Quaternion.identity);
 			Kill();
 		}		
 	} 
