@@ -89,8 +89,7 @@ static class Program
 				if (shown == null) Engine.Print("Nothing is named " + name); else Show(shown);
 				break;
 			case "prefs":
-				PlayerPrefs.HasKey("");
-				foreach (var e in PlayerPrefs.entries) Engine.Print("  " + e.Key + " = " + Format(e.Value));
+				foreach (var e in PlayerPrefs.Entries) Engine.Print("  " + e.Key + " = " + Format(e.Value));
 				break;
 			default: Engine.Print("Unknown command " + w[0]); break;
 		}

@@ -85,7 +85,7 @@ public class iTween : MonoBehaviour
 				t.eulerAngles = new Vector3(Mathf.Lerp(from.x, from.x + Angle(to.x - from.x), f), Mathf.Lerp(from.y, from.y + Angle(to.y - from.y), f), Mathf.Lerp(from.z, from.z + Angle(to.z - from.z), f));
 				break;
 			case "scale": t.localScale = v; break;
-			case "punch": t.localScale = from + new Vector3(to.x, to.y, to.z) * (float)Math.Sin(Math.PI * f); break;
+			case "punch": t.localScale = from + to * (float)Math.Sin(Math.PI * f); break;
 			case "fade":
 				foreach (Renderer r in gameObject.Tree(false).SelectMany(g => g.components.OfType<Renderer>()).Where(r => r.shared != null))
 				{

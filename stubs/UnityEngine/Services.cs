@@ -93,11 +93,12 @@ namespace UnityEngine
 	/// playerprefs.txt in the working folder.</summary>
 	public static class PlayerPrefs
 	{
-		internal static readonly SortedDictionary<string, object> entries = new SortedDictionary<string, object>(StringComparer.Ordinal);
+		static readonly SortedDictionary<string, object> entries = new SortedDictionary<string, object>(StringComparer.Ordinal);
 		internal static string path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt";
 		static bool loaded;
 
-		static SortedDictionary<string, object> Entries
+		/// <summary>The entries, read from the file on first use.</summary>
+		internal static SortedDictionary<string, object> Entries
 		{
 			get
 			{
